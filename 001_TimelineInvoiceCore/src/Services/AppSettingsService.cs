@@ -1,5 +1,5 @@
 using TimelineInvoice.Core.Entities;
-using TimelineInvoice.Data.Repositories;
+using TimelineInvoice.Core.Services;
 
 namespace TimelineInvoice.Core.Services;
 
