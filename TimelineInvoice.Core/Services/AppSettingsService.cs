@@ -1,5 +1,4 @@
 using TimelineInvoice.Core.Entities;
-using TimelineInvoice.Core.Services;
 
 namespace TimelineInvoice.Core.Services;
 
